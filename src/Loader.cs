@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class Loader : MonoBehaviour {
+
+	/// <summary>
+	/// Splits on any non letter or digit character; runs of separators yield no empty entries, so
+	/// "a,,b" gives a and b.
+	/// </summary>
+	public static List<string> StringToArrayString (string s) {
+		List<string> lst = new List<string> ();
+		string s2 = s;
+		while (s2.Length > 0) {
+			string t = string.Empty;
+			while (char.IsLetterOrDigit(s2[0])) {
+				t += s2[0];
+				s2 = s2.Remove (0, 1);
+				if (s2.Length == 0)
+					break;
+			}
+			if (s2.Length > 0)
+				s2 = s2.Remove (0, 1);
+			if (t != string.Empty) {
+				lst.Add (t);
+			}
+		}
+		return lst;
+	}
+
+	/// <summary>
+	/// Same splitting for numbers; a minus sign counts as a separator, so "-3" parses as 3.
+	/// </summary>
+	public static List<int> StringToArrayInt (string s) {
+		List<int> lst = new List<int> ();
+		string s2 = s;
+		while (s2.Length > 0) {
+			string t = string.Empty;
+			while (char.IsNumber(s2[0])) {
+				t += s2[0];
+				s2 = s2.Remove (0, 1);
+				if (s2.Length == 0)
+					break;
+			}
+			if (s2.Length > 0)
+				s2 = s2.Remove (0, 1);
+			if (t != string.Empty) {
+				lst.Add (int.Parse(t));
+			}
+		}
+		return lst;
+	}
+}
