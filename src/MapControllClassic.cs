@@ -41,8 +41,9 @@ public class MapControllClassic : MonoBehaviour {
 					GameObject g = Instantiate (piece.prefab);
 					g.transform.SetParent (transform);
 					g.transform.localPosition = new Vector3 (X * dX, 0, Y * dY);
-					if (g.GetComponent<Prtg> ()) {
-						prtg = g.GetComponent<Prtg> ();
+					Prtg p = g.GetComponent<Prtg> ();
+					if (p) {
+						prtg = p;
 						StartX = X;
 						StartY = Y;
 					}
