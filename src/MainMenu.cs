@@ -46,7 +46,11 @@ public class MainMenu : MonoBehaviour {
 
 	public void LoadAd () {
 		string ID = "YOUR_AD_UNIT_ID";
-		// Each press creates a new ad object, replacing the previous one.
+		// Each press creates a new ad object; the previous one is released first.
+		if (ad != null) {
+			ad.OnAdLoaded -= HandleOnAdLoaded;
+			ad.Destroy ();
+		}
 		ad = new InterstitialAd (ID);
 		AdRequest request = new AdRequest.Builder ().Build ();
 		ad.LoadAd (request);

@@ -1,5 +1,5 @@
-// Stand-in for the mobile ad SDK: no network; an ad loads on the next frame and showing it is counted
-// and printed.
+// Stand-in for the mobile ad SDK: no network; an ad loads on the next frame, unless destroyed, and
+// showing it is counted and printed.
 using System;
 using UnityEngine;
 
@@ -14,12 +14,21 @@ namespace GoogleMobileAds.Api {
 	public class InterstitialAd {
 		public static int Shown;
 		public event EventHandler<EventArgs> OnAdLoaded;
+		bool destroyed;
 
 		public InterstitialAd (string adUnitId) {
 		}
 
 		public void LoadAd (AdRequest request) {
-			Player.Later (() => OnAdLoaded?.Invoke (this, EventArgs.Empty));
+			Player.Later (() => {
+				if (!destroyed) {
+					OnAdLoaded?.Invoke (this, EventArgs.Empty);
+				}
+			});
+		}
+
+		public void Destroy () {
+			destroyed = true;
 		}
 
 		public void Show () {

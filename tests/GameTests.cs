@@ -57,6 +57,10 @@ public class GameTests {
 		Assert.Equal (shown + 1, InterstitialAd.Shown);
 		Host.Run ("MainMenu.Btn_ToMain");
 		Assert.False (mm.AsambSel.activeSelf);
+		mm.Btn_Game ();
+		mm.Btn_Game ();
+		Player.Frame ();
+		Assert.Equal (shown + 2, InterstitialAd.Shown);
 	}
 
 	[Fact]
