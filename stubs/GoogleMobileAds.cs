@@ -14,21 +14,16 @@ namespace GoogleMobileAds.Api {
 	public class InterstitialAd {
 		public static int Shown;
 		public event EventHandler<EventArgs> OnAdLoaded;
-		bool destroyed;
 
 		public InterstitialAd (string adUnitId) {
 		}
 
 		public void LoadAd (AdRequest request) {
-			Player.Later (() => {
-				if (!destroyed) {
-					OnAdLoaded?.Invoke (this, EventArgs.Empty);
-				}
-			});
+			Player.Later (() => OnAdLoaded?.Invoke (this, EventArgs.Empty));
 		}
 
 		public void Destroy () {
-			destroyed = true;
+			OnAdLoaded = null;
 		}
 
 		public void Show () {
