@@ -118,12 +118,12 @@ public class Antg : MonoBehaviour {
 					// With bonus 1 active the enemy is destroyed instead of killing the player;
 					// the sound is spawned after, from the prefab, so it still plays.
 					DestroyImmediate (gameObject);
-					AudioSource a2 = Instantiate (sound2) as AudioSource;
+					AudioSource a2 = Instantiate (sound2);
 					a2.Play ();
 					Destroy (a2.gameObject, a2.clip.length);
 				} else {
 					map.PrtgDie ();
-					AudioSource a = Instantiate (sound) as AudioSource;
+					AudioSource a = Instantiate (sound);
 					a.Play ();
 					Destroy (a.gameObject, a.clip.length);
 				}

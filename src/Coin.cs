@@ -25,7 +25,7 @@ public class Coin : MonoBehaviour {
 			P = FindObjectOfType<Prtg> ();
 		}
 		if (P.X == X && P.Y == Y) {
-			AudioSource a = Instantiate (sound) as AudioSource;
+			AudioSource a = Instantiate (sound);
 			a.Play ();
 			Destroy (a.gameObject, a.clip.length);
 			// Destroyed immediately so that UpdListCoin right after no longer sees this coin in

@@ -39,7 +39,7 @@ public class Door : MonoBehaviour {
 			// Checked every frame while open, so NxtMap may be called on several frames until the
 			// scene changes.
 			if (P.X == X && P.Y == Y) {
-				AudioSource a = Instantiate (sound) as AudioSource;
+				AudioSource a = Instantiate (sound);
 				a.Play ();
 				Destroy (a.gameObject, a.clip.length);
 				map.NxtMap ();

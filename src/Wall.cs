@@ -77,7 +77,7 @@ public class Wall : MonoBehaviour {
 	}
 
 	public void Destruct () {
-		AudioSource a = Instantiate (sound) as AudioSource;
+		AudioSource a = Instantiate (sound);
 		a.Play ();
 		Destroy (a.gameObject, a.clip.length);
 		// The map is told before the object is destroyed, while X and Y are still readable.
