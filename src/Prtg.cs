@@ -40,27 +40,27 @@ public class Prtg : MonoBehaviour {
 		} else {
 			if (!map.Pause && Alive) {
 				if (Xp || Xm || Yp || Ym) {
-					int answ = -1, answC = -1;
+					int wallIndex = -1, coinIndex = -1;
 					// All walls are searched on every step decision, so cost grows with wall
 					// count.
-					List<Wall> tWall = new List<Wall> (FindObjectsOfType<Wall> ());
+					List<Wall> walls = new List<Wall> (FindObjectsOfType<Wall> ());
 					if (Xp) {
-						answ = tWall.FindIndex (delegate (Wall tw) {
+						wallIndex = walls.FindIndex (delegate (Wall tw) {
 							return tw.X == X + 1 && tw.Y == Y;});
-						// With bonus 1 active the player may not step onto a coin cell; answC
+						// With bonus 1 active the player may not step onto a coin cell; coinIndex
 						// stays -1 otherwise.
 						if (map.isBonusActivated [1]) {
-							answC = map.coins.FindIndex (delegate (Coin tc) {
+							coinIndex = map.coins.FindIndex (delegate (Coin tc) {
 								return tc.X == X + 1 && tc.Y == Y;
 							});
 						}
-						if (answC > -1) {
+						if (coinIndex > -1) {
 							Xp = false;
-						} else if (answ > -1) {
+						} else if (wallIndex > -1) {
 							// Bonus 0 lets the player break through a wall and move into its cell
 							// in the same step.
 							if (map.isBonusActivated [0]) {
-								tWall [answ].Destruct ();
+								walls [wallIndex].Destruct ();
 								X++;
 								// Cells are clamped to 0..24, so the grid is assumed to be 25
 								// cells wide.
@@ -78,18 +78,18 @@ public class Prtg : MonoBehaviour {
 					// Flags are checked in sequence without else, so holding two directions can
 					// move on both axes in one decision, diagonally.
 					if (Xm) {
-						answ = tWall.FindIndex (delegate (Wall tw) {
+						wallIndex = walls.FindIndex (delegate (Wall tw) {
 							return tw.X == X - 1 && tw.Y == Y;});
 						if (map.isBonusActivated [1]) {
-							answC = map.coins.FindIndex (delegate (Coin tc) {
+							coinIndex = map.coins.FindIndex (delegate (Coin tc) {
 								return tc.X == X - 1 && tc.Y == Y;
 							});
 						}
-						if (answC > -1) {
+						if (coinIndex > -1) {
 							Xm = false;
-						} else if (answ > -1) {
+						} else if (wallIndex > -1) {
 							if (map.isBonusActivated [0]) {
-								tWall [answ].Destruct ();
+								walls [wallIndex].Destruct ();
 								X--;
 								if (X < 0)
 									X = 0;
@@ -103,18 +103,18 @@ public class Prtg : MonoBehaviour {
 						}
 					}
 					if (Yp) {
-						answ = tWall.FindIndex (delegate (Wall tw) {
+						wallIndex = walls.FindIndex (delegate (Wall tw) {
 							return tw.Y == Y + 1 && tw.X == X;});
 						if (map.isBonusActivated [1]) {
-							answC = map.coins.FindIndex (delegate (Coin tc) {
+							coinIndex = map.coins.FindIndex (delegate (Coin tc) {
 								return tc.Y == Y + 1 && tc.X == X;
 							});
 						}
-						if (answC > -1) {
+						if (coinIndex > -1) {
 							Yp = false;
-						} else if (answ > -1) {
+						} else if (wallIndex > -1) {
 							if (map.isBonusActivated [0]) {
-								tWall [answ].Destruct ();
+								walls [wallIndex].Destruct ();
 								Y++;
 								if (Y > 24)
 									Y = 24;
@@ -128,18 +128,18 @@ public class Prtg : MonoBehaviour {
 						}
 					}
 					if (Ym) {
-						answ = tWall.FindIndex (delegate (Wall tw) {
+						wallIndex = walls.FindIndex (delegate (Wall tw) {
 							return tw.Y == Y - 1 && tw.X == X;});
 						if (map.isBonusActivated [1]) {
-							answC = map.coins.FindIndex (delegate (Coin tc) {
+							coinIndex = map.coins.FindIndex (delegate (Coin tc) {
 								return tc.Y == Y - 1 && tc.X == X;
 							});
 						}
-						if (answC > -1) {
+						if (coinIndex > -1) {
 							Ym = false;
-						} else if (answ > -1) {
+						} else if (wallIndex > -1) {
 							if (map.isBonusActivated [0]) {
-								tWall [answ].Destruct ();
+								walls [wallIndex].Destruct ();
 								Y--;
 								if (Y < 0)
 									Y = 0;
