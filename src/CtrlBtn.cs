@@ -4,15 +4,15 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Forwards press and release of a UI button to a handler; a must be set before the first touch.
+/// Forwards press and release of a UI button to Handler, which must be set before the first touch.
 /// </summary>
 public class CtrlBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
-	public delegate void Activ (bool a);
-	public Activ a;
+	public delegate void Activ (bool pressed);
+	public Activ Handler;
 	public void OnPointerDown (PointerEventData eventData) {
-		a (true);
+		Handler (true);
 	}
 	public void OnPointerUp (PointerEventData eventData) {
-		a (false);
+		Handler (false);
 	}
 }

@@ -50,10 +50,10 @@ public class MapControllClassic : MonoBehaviour {
 				}
 			}
 		}
-		Up.a = delegate (bool b) { prtg.Ym = b; };
-		Down.a = delegate (bool b) { prtg.Yp = b; };
-		Left.a = delegate (bool b) { prtg.Xm = b; };
-		Right.a = delegate (bool b) { prtg.Xp = b; };
+		Up.Handler = delegate (bool b) { prtg.Ym = b; };
+		Down.Handler = delegate (bool b) { prtg.Yp = b; };
+		Left.Handler = delegate (bool b) { prtg.Xm = b; };
+		Right.Handler = delegate (bool b) { prtg.Xp = b; };
 		UpdListCoin ();
 	}
 
