@@ -9,17 +9,16 @@ public class Loader : MonoBehaviour {
 	/// </summary>
 	public static List<string> StringToArrayString (string s) {
 		List<string> lst = new List<string> ();
-		string s2 = s;
-		while (s2.Length > 0) {
+		while (s.Length > 0) {
 			string t = string.Empty;
-			while (char.IsLetterOrDigit(s2[0])) {
-				t += s2[0];
-				s2 = s2.Remove (0, 1);
-				if (s2.Length == 0)
+			while (char.IsLetterOrDigit(s[0])) {
+				t += s[0];
+				s = s.Remove (0, 1);
+				if (s.Length == 0)
 					break;
 			}
-			if (s2.Length > 0)
-				s2 = s2.Remove (0, 1);
+			if (s.Length > 0)
+				s = s.Remove (0, 1);
 			if (t != string.Empty) {
 				lst.Add (t);
 			}
@@ -32,17 +31,16 @@ public class Loader : MonoBehaviour {
 	/// </summary>
 	public static List<int> StringToArrayInt (string s) {
 		List<int> lst = new List<int> ();
-		string s2 = s;
-		while (s2.Length > 0) {
+		while (s.Length > 0) {
 			string t = string.Empty;
-			while (char.IsNumber(s2[0])) {
-				t += s2[0];
-				s2 = s2.Remove (0, 1);
-				if (s2.Length == 0)
+			while (char.IsNumber(s[0])) {
+				t += s[0];
+				s = s.Remove (0, 1);
+				if (s.Length == 0)
 					break;
 			}
-			if (s2.Length > 0)
-				s2 = s2.Remove (0, 1);
+			if (s.Length > 0)
+				s = s.Remove (0, 1);
 			if (t != string.Empty) {
 				lst.Add (int.Parse(t));
 			}
